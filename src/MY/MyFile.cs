@@ -4,6 +4,7 @@
  */
 using System.IO;
 using System;
+using System.Collections.Generic;
 
 namespace MY
 {
@@ -35,6 +36,29 @@ namespace MY
                 newfilename = Path.Combine(dir, file + "." + System.Guid.NewGuid().ToString() + ext);
             }
             return newfilename;
+        }
+
+        // The file paths among the arguments: switches (starting with '-') are left out, a path
+        // with * or ? becomes the files it matches in its folder, any other path stays as it is,
+        // so a missing file is still visited and counted.
+        public static string[] ExpandFilePaths(string[] args)
+        {
+            var files = new List<string>();
+            foreach (var arg in args)
+            {
+                if (arg.StartsWith('-'))
+                    continue;
+                if (arg.IndexOfAny(new[] { '*', '?' }) < 0)
+                    files.Add(arg);
+                else
+                {
+                    var dir = Path.GetDirectoryName(arg);
+                    dir = string.IsNullOrEmpty(dir) ? "." : dir;
+                    if (Directory.Exists(dir))
+                        files.AddRange(Directory.GetFiles(dir, Path.GetFileName(arg)));
+                }
+            }
+            return files.ToArray();
         }
 
     }
