@@ -93,8 +93,6 @@ public class MyCertificates
         try
         {
             var iCount = 0;
-            if (NumCertificate < 1)
-                return;
 
             var allCerts = ListCertificates() ?? throw new System.InvalidOperationException(STRINGS.MissingCertificate);
             foreach (var mCert in allCerts)
