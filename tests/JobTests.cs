@@ -159,7 +159,8 @@ public class JobTests
         Assert.Contains("nope.png", run.Err);
         Assert.Equal("40", Setting(home, "ImageSize"));
         Assert.Equal("avatar.jpg", Setting(home, "SignFile"));
-        Assert.Equal(40f, Signature(Path.Combine(home, "a_signed_2.pdf")).Field[4] - 782f);
+        var drawn = Signature(Path.Combine(home, "a_signed_2.pdf")).Field;
+        Assert.Equal(40f, drawn[4] - drawn[2]);
     }
 
     [Fact]
