@@ -76,7 +76,7 @@ namespace MY
             {
                 try
                 {
-                    var streamWithDllFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(sResourceName);
+                    using var streamWithDllFile = Assembly.GetExecutingAssembly().GetManifestResourceStream(sResourceName);
                     // A missing resource is logged and still leads to true, like an existing file
                     // or a successful copy. Only an exception returns false.
                     if (streamWithDllFile != null)

@@ -138,7 +138,7 @@ namespace MY
             int iValue = c_MARGIN_DEFAULT;
             if (int.TryParse(str, out iValue))
             {
-                if (iValue < -1 && iValue > 99)
+                if ((iValue >= 0) && (iValue <= 999))
                 {
                     iMarginSize = iValue;
                 }
