@@ -204,9 +204,9 @@ namespace MY
                     var EXITOK = int.TryParse(t, out n);
                     if (EXITOK)
                     {
-                        // Text size must lie between 6 and c_TEXT_MAXIMUM (64); "-ts=5", for
-                        // example, is rejected.
-                        if (n >= 6 && (n <= c_TEXT_MAXIMUM))
+                        // Text size must lie between c_TEXT_MINIMUM (6) and c_TEXT_MAXIMUM (64);
+                        // "-ts=5", for example, is rejected.
+                        if (n >= c_TEXT_MINIMUM && (n <= c_TEXT_MAXIMUM))
                         {
                             iTextSize = n;
                             AddOrUpdateAppSettings("TextSize", n.ToString());

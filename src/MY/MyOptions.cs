@@ -30,15 +30,15 @@ namespace MY
         public static bool bBottomPage = false;
         public static bool bHideGraphics = false;
 
-        public static int iImageSize = 32;
+        public static int iImageSize = c_IMAGE_DEFAULT;
         public const int c_IMAGE_MINIMUM = 18;
         public const int c_IMAGE_DEFAULT = 32;
         public const int c_IMAGE_MAXIMUM = 256;
-        public static int iTextSize = 12;
-        public static int iMarginSize = 6;
+        public static int iTextSize = c_TEXT_DEFAULT;
+        public static int iMarginSize = c_MARGIN_DEFAULT;
         public const int c_MARGIN_DEFAULT = 6;
 
-        public static string sSignFile = "sign.png";
+        public static string sSignFile = c_SIGNFILE_DEFAULT;
         public const string c_SIGNFILE_DEFAULT = "sign.png";
 
         public static string theConfigFileName = "";
@@ -87,7 +87,7 @@ namespace MY
             // Text size falls back to 12 when it is unreadable or outside 6 to 64, and the
             // fallback is stored.
             iTextSize = My.MyInt.StrToInt(ConfigurationManager.AppSettings.Get("TextSize"), c_TEXT_DEFAULT);
-            if (iTextSize < 6 || iTextSize > MyOptions.c_TEXT_MAXIMUM)
+            if (iTextSize < c_TEXT_MINIMUM || iTextSize > MyOptions.c_TEXT_MAXIMUM)
             {
                 iTextSize = c_TEXT_DEFAULT;
                 AddOrUpdateAppSettings("TextSize", c_TEXT_DEFAULT.ToString());
@@ -174,7 +174,7 @@ namespace MY
             int iValue = c_TEXT_DEFAULT;
             if (int.TryParse(str, out iValue))
             {
-                if (iValue >= 6 && (iValue <= c_TEXT_MAXIMUM))
+                if (iValue >= c_TEXT_MINIMUM && (iValue <= c_TEXT_MAXIMUM))
                 {
                     iTextSize = iValue;
                 }
