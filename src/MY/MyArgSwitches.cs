@@ -102,9 +102,7 @@ namespace MY
                     // The value is everything after the first '=': "--cert=2" gives "2". A value
                     // that does not parse is ignored without any message.
                     var t = arg[(arg.IndexOf('=') + 1)..];
-                    var n = 0;
-                    var EXITOK = int.TryParse(t, out n);
-                    if (EXITOK)
+                    if (int.TryParse(t, out var n))
                     { NumCertificate = n; }
                 }
 
@@ -141,9 +139,7 @@ namespace MY
                 if (arg.StartsWith("--page=") || arg.StartsWith("-pg="))
                 {
                     var t = arg[(arg.IndexOf('=') + 1)..];
-                    var n = 0;
-                    var EXITOK = int.TryParse(t, out n);
-                    if (EXITOK)
+                    if (int.TryParse(t, out var n))
                     {
                         // Accepted values run from -1 to 99998. "-pg=100000" is reported as an
                         // error and leaves the previous page in place.
@@ -177,9 +173,7 @@ namespace MY
                 if (arg.StartsWith("--imagesize=") || arg.StartsWith("-is="))
                 {
                     var t = arg[(arg.IndexOf('=') + 1)..];
-                    var n = 0;
-                    var EXITOK = int.TryParse(t, out n);
-                    if (EXITOK)
+                    if (int.TryParse(t, out var n))
                     {
                         // Sizes outside 18 to 256 are reported, and both the field and the stored
                         // setting stay as they were.
@@ -200,9 +194,7 @@ namespace MY
                 if (arg.StartsWith("--textsize=") || arg.StartsWith("-ts="))
                 {
                     var t = arg[(arg.IndexOf('=') + 1)..];
-                    var n = 0;
-                    var EXITOK = int.TryParse(t, out n);
-                    if (EXITOK)
+                    if (int.TryParse(t, out var n))
                     {
                         // Text size must lie between c_TEXT_MINIMUM (6) and c_TEXT_MAXIMUM (64);
                         // "-ts=5", for example, is rejected.
@@ -223,9 +215,7 @@ namespace MY
                 if (arg.StartsWith("--marginsize=") || arg.StartsWith("-ms="))
                 {
                     var t = arg[(arg.IndexOf('=') + 1)..];
-                    var n = 0;
-                    var EXITOK = int.TryParse(t, out n);
-                    if (EXITOK)
+                    if (int.TryParse(t, out var n))
                     {
                         // Margins from 0 to 999 are accepted.
                         if ((n >= 0) && (n <= 999))

@@ -43,7 +43,6 @@ namespace MY
 
         public static void ShowHelp()
         {
-            var aAppName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
             // Writes straight to the console, so help appears even in silent mode and is not
             // logged. The values shown are the persisted settings.
             Console.WriteLine(STRINGS.ConsoleHelp);
