@@ -1,6 +1,6 @@
 /*
- * One test a job of ../shared/JOBS.md, each through the built program, then the rules and error
- * paths that the jobs rest on.
+ * One test for each thing the program does, each through the built program, then the rules and
+ * error paths that these rest on.
  */
 using System.IO;
 using System.Net;

@@ -97,7 +97,7 @@ public class MyCertificates
             var allCerts = ListCertificates() ?? throw new System.InvalidOperationException(STRINGS.MissingCertificate);
             foreach (var mCert in allCerts)
             {
-                var iForSign = IsQualifiedSignatureCertificate(mCert);
+                var bForSign = IsQualifiedSignatureCertificate(mCert);
 
                 if (mCert.HasPrivateKey)
                     MyConsole.WriteLine(
@@ -107,7 +107,7 @@ public class MyCertificates
                     + STRINGS.CertSubject + mCert.Subject + "\n"
                     + STRINGS.CertThumb + mCert.Thumbprint + "\n"
                     + STRINGS.CertValidity + mCert.NotBefore.ToString() + " / " + mCert.NotAfter.ToString() + "\n"
-                    + STRINGS.CertForSign + iForSign.ToString()
+                    + STRINGS.CertForSign + bForSign.ToString()
                     );
                 // The counter advances for every certificate, including those without a private
                 // key that are not printed, so the printed numbers match the indexes that --cert=
